@@ -94,7 +94,7 @@ public static class Scenes {
 		gameManager.AddComponent<AchievementManager> ();
 		var start = gameManager.AddComponent<TransitionStart> ();
 		start.DummyPool = dummies.transform;
-		start.FirstDummy = enableNewDummy.dummyObjects[0];
+		start.FirstDummy = enableNewDummy.currDummy = enableNewDummy.dummyObjects[0];
 		start.RespawnPoint = respawn;
 
 		GameObject gemPool = Make ("Gems");
@@ -106,7 +106,7 @@ public static class Scenes {
 		lava = Collider<Collider2D> ("Lava", 6);
 		var lavaScript = lava.gameObject.AddComponent<Lava> ();
 		lavaScript.GameManager = gameManager;
-		lavaScript.SplashObject = Make ("Splash", lava.gameObject, 6);
+		lavaScript.SplashObject = Make ("Splash", lava.gameObject);
 		lavaScript.SplashObject.AddComponent<Water2DSplashFX> ();
 		checkpoint = Collider<Collider2D> ("Checkpoint", 9);
 		checkpoint.gameObject.AddComponent<Checkpoint> ().gameManager = gameManager;
