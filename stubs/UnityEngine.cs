@@ -37,24 +37,19 @@ namespace UnityEngine {
 			return copy;
 		}
 
+		// The scripts destroy and keep only GameObjects.
 		public static void Destroy (Object obj){
-			if (obj is GameObject go) {
-				Engine.Sleep (go);
-				go.transform.parent = null;
-				foreach (GameObject g in go.Tree ()) {
-					g.destroyed = true;
-					g.components.ForEach (c => c.destroyed = true);
-					Engine.objects.Remove (g);
-				}
-			} else if (obj is Component c) {
-				c.destroyed = true;
-				c.gameObject.components.Remove (c);
+			var go = (GameObject)obj;
+			Engine.Sleep (go);
+			go.transform.parent = null;
+			foreach (GameObject g in go.Tree ()) {
+				g.destroyed = true;
+				g.components.ForEach (c => c.destroyed = true);
+				Engine.objects.Remove (g);
 			}
 		}
 
-		public static void DontDestroyOnLoad (Object target){
-			((target as Component)?.gameObject ?? (GameObject)target).kept = true;
-		}
+		public static void DontDestroyOnLoad (Object target) => ((GameObject)target).kept = true;
 
 		public static Object FindObjectOfType (Type type){
 			return Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).FirstOrDefault (type.IsInstanceOfType);
