@@ -17,6 +17,7 @@ public static class Scenes {
 		Engine.scenes["Level 1"] = Level;
 		MadLevel.levels.Clear ();
 		MadLevel.levels.Add (("Level 1", MadLevel.Type.Level, "LightWorld"));
+		// Listed only, so the dark world is not completed by an empty list.
 		MadLevel.levels.Add (("Level 2", MadLevel.Type.Level, "DarkWorld"));
 	}
 
