@@ -382,18 +382,21 @@ namespace UnityEngine {
 
 		static List<MonoBehaviour> Live () => objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
 
+		// Checked before each call: an earlier call in the same pass may have deactivated or destroyed it.
+		static bool Runs (MonoBehaviour b) => b.enabled && b.gameObject.activeInHierarchy;
+
 		// One frame: Start where due, Update, bodies move, coroutines, OnGUI.
 		public static void Step (){
 			Time.deltaTime = step * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Live ()) {
-				if (b.enabled && !b.started && !b.destroyed && b.gameObject.activeInHierarchy) {
+				if (!b.started && Runs (b)) {
 					b.started = true;
 					Send (b, "Start");
 				}
 			}
 			foreach (MonoBehaviour b in Live ()) {
-				if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy) {
+				if (b.started && Runs (b)) {
 					Send (b, "Update");
 				}
 			}
@@ -403,7 +406,7 @@ namespace UnityEngine {
 			Live ().ForEach (b => b.Tick ());
 			GUI.drawn.Clear ();
 			foreach (MonoBehaviour b in Live ()) {
-				if (b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) {
+				if (Runs (b)) {
 					Send (b, "OnGUI");
 				}
 			}
