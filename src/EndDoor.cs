@@ -14,13 +14,14 @@ public class EndDoor : MonoBehaviour {
 	public GameObject pauseButton;
 	public GameObject MobileControls;
 	private bool levelEnded;
+	private bool doorEntered;
 
 	void OnTriggerEnter2D (Collider2D collider){
 		if (collider.gameObject.tag == "Player") {
 			MobileControls.SetActive (false);
-			// levelEnded is set only after the closing coroutine finishes, so repeated triggers
-			// before then can stop the timer again.
-			if (!levelEnded) {
+			// Only the player's first entry stops the timer.
+			if (!doorEntered) {
+				doorEntered = true;
 				pauseButton.SetActive (false);
 				// Stops the timer when the player enters the door.
 				gameManager.GetComponent<Timer> ().ChangeActiveState ();

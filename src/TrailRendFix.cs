@@ -5,6 +5,7 @@ public class TrailRendFix : MonoBehaviour {
 
 	public TrailRenderer trail;
 	private float timeLeft;
+	private bool fading;
 	// Use this for initialization
 	void Start () {
 		trail.sortingLayerName = "Default";
@@ -21,6 +22,7 @@ public class TrailRendFix : MonoBehaviour {
 	}
 
 	public void EnableTrail() {
+		fading = false;
 		if (trail != null)
 		{
 			trail.enabled = true;
@@ -29,7 +31,11 @@ public class TrailRendFix : MonoBehaviour {
 	}
 	public void DisableTrailSlow()
 	{
-		StartCoroutine(SlowTrailDisable());
+		// One fade at a time; EnableTrail ends it.
+		if (!fading) {
+			fading = true;
+			StartCoroutine(SlowTrailDisable());
+		}
 	}
 
 	IEnumerator SlowTrailDisable()
@@ -37,7 +43,7 @@ public class TrailRendFix : MonoBehaviour {
 		// The step is fixed from the starting length, so the fade takes 500 frames. A 0.4 trail
 		// drops by 0.0008 each frame.
 		float rate = trail.time / 500;
-		while (trail.time > 0) {
+		while (fading && trail.time > 0) {
 			trail.time -= rate;
 			yield return 0;
 		}

@@ -96,7 +96,7 @@ public class ScriptTests : Play {
 		lose.transform.position = new Vector3 (1, 0, 0);
 		lose.AddComponent<LoseScript> ();
 		Engine.Step ();
-		Assert.Contains ((new Rect (1018, 640, 100, 50), "Lose"), GUI.drawn);
+		Assert.Contains ((new Rect (1018, 440, 100, 50), "Lose"), GUI.drawn);
 		lose.SendMessage ("OnMouseDown");
 		Assert.Contains ("Level lost", log.ToString ());
 		Assert.Equal ("Level Select", SceneManager.GetActiveScene ().name);
@@ -146,7 +146,10 @@ public class ScriptTests : Play {
 		Assert.Equal (("Default", 3, true, 0.4f), (trail.sortingLayerName, trail.sortingOrder, trail.enabled, trail.time));
 		character.grounded = true;
 		Engine.Run (0.1f);
-		Assert.InRange (trail.time, 0.3f, 0.399f);
+		Assert.InRange (trail.time, 0.39f, 0.399f);
+		character.grounded = false;
+		Engine.Step ();
+		Assert.Equal (0.4f, trail.time);
 	}
 
 	[Fact]

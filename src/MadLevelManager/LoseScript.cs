@@ -21,9 +21,9 @@ public class LoseScript : MonoBehaviour {
 	void OnGUI () {
 		// show a message above the sprite that represent the level.
 		Vector3 pos = Camera.main.WorldToScreenPoint(transform.position);
-		// The label is 100 px wide and centred on the sprite's x. Screen y is used directly as GUI
-		// y.
-		GUI.Label(new Rect(pos.x - 50, pos.y + 100, 100, 50), "Lose");
+		// The label is 100 px wide and centred on the sprite's x. Screen y counts up from the
+		// bottom and GUI y down from the top, so it is flipped.
+		GUI.Label(new Rect(pos.x - 50, Screen.height - pos.y - 100, 100, 50), "Lose");
 	}
 }
 

@@ -36,8 +36,8 @@ public class ResetProfileScript : MonoBehaviour {
 	}
 
 	void Update () {
-		// Off by default. GetKey stays true on every frame that R is held.
-		if (resetOnRKey && Input.GetKey(KeyCode.R)) {
+		// Off by default. GetKeyDown is true only on the frame that R is pressed.
+		if (resetOnRKey && Input.GetKeyDown(KeyCode.R)) {
 			MadLevelProfile.Reset();
 			MadLevel.ReloadCurrent();
 		}
