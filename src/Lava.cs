@@ -21,9 +21,9 @@ public class Lava : MonoBehaviour {
 			// Vertical lava moves the splash to the player's height; horizontal lava moves it to
 			// the player's x.
 			if(vertical){
-				SplashObject.gameObject.transform.position = new Vector3 (SplashObject.gameObject.transform.position.x, collider.transform.position.y, SplashObject.gameObject.transform.position.z);
+				SplashObject.transform.position = new Vector3 (SplashObject.transform.position.x, collider.transform.position.y, SplashObject.transform.position.z);
 			}else{
-				SplashObject.gameObject.transform.position = new Vector3 (collider.transform.position.x, SplashObject.gameObject.transform.position.y, SplashObject.gameObject.transform.position.z);
+				SplashObject.transform.position = new Vector3 (collider.transform.position.x, SplashObject.transform.position.y, SplashObject.transform.position.z);
 			}
 			SplashObject.GetComponent<Water2DSplashFX> ().PlayNew (1.0f);
 			// The player sprite is hidden so only the splash remains visible.

@@ -201,7 +201,6 @@ public class LevelComplete : MonoBehaviour {
 	public static int CountAvailableStars (string groupName){
 		string[] levelNames = MadLevelManager.MadLevel.GetAllLevelNames(MadLevelManager.MadLevel.Type.Level, groupName);
 		// Each level offers three stars, e.g. 12 levels give 36.
-		int counter = levelNames.Length*3;
-		return counter;
+		return levelNames.Length*3;
 	}
 }

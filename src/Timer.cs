@@ -28,15 +28,13 @@ public class Timer : MonoBehaviour {
 	public string FormatTime(float currTime)
 	{
 		//Build a string in seconds from a float containing time in milliseconds
-		string strTime = "Time: " + (currTime/1000).ToString("F2") + "s";
-		return strTime;
+		return "Time: " + (currTime/1000).ToString("F2") + "s";
 	}
 	
 	public string FormatBestTime(float currTime)
 	{
 		//Build a string in seconds from a float containing time in milliseconds
-		string strTime = "Best Time: " + (currTime/1000).ToString("F2") + "s";
-		return strTime;
+		return "Best Time: " + (currTime/1000).ToString("F2") + "s";
 	}
 
 	public void ChangeActiveState()
